@@ -6,6 +6,11 @@ using Object = System.Object;
 [Serializable]
 public partial class flyControllerScript : MonoBehaviour
 { 
+	public float lookSpeed;
+	public float moveSpeed;
+	private float rotationX;
+	private float rotationY;
+
 	public flyControllerScript()
 	{
 		lookSpeed = 15f;

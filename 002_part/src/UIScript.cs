@@ -154,7 +154,7 @@ public class UIScript : MonoBehaviour {
             CollectedProps.text = RemaingProps.ToString();
 
         }
-        else if (Application.loadedLevelName == "Level9")
+        else if (currentlevel == 8)
         {
             objectiveText.text = "Reach every corner in this school to find the problems in time!. ";
             levelTime = 200;
