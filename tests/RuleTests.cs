@@ -23,8 +23,11 @@ public class RuleTests : GameTest
         Play("enter Book1");
         Sums("3-8");
         Play("click GamePlay GetInput 3");
+        Assert.True(Shown(UI.CheckMarks, 0));
         Sums("4*2");
-        Play("click GamePlay GetInput -5", "click GamePlay GetInput 8", "exit Book1", "enter Book2");
+        Play("click GamePlay GetInput -5");
+        Assert.True(Shown(UI.CheckMarks, 1));
+        Play("click GamePlay GetInput 8", "exit Book1", "enter Book2");
         Sums("5+4");
         Play("click GamePlay GetInput 8", "click GamePlay GetInput 9");
         Assert.Equal(2, ShownCount(UI.CheckMarks));
@@ -46,7 +49,9 @@ public class RuleTests : GameTest
         Assert.Null(Find("ProblemPanel"));
         Assert.Equal(0, ShownCount(UI.CheckMarks) + ShownCount(UI.WrongCheckMarks));
         Assert.Null(Find("dia_failed"));
-        Play("exit Book1", "enter Book2", "click GamePlay GetInput 3");
+        Play("exit Book1", "enter Book2", "click GamePlay GetInput 4", "click GamePlay GetInput 4");
+        Assert.Null(Find("dia_failed"));
+        Play("click GamePlay GetInput 3");
         Assert.NotNull(Find("dia_failed"));
     }
 
