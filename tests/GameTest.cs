@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -35,7 +34,7 @@ public abstract class GameTest : IDisposable
         foreach (var command in commands) Program.Run(command);
     }
 
-    protected int Count(string printed) => Regex.Matches(output.ToString(), Regex.Escape(printed)).Count;
+    protected int Count(string printed) => output.ToString().Split(printed).Length - 1;
     protected static string Scene => SceneManager.GetActiveScene().name;
     protected static GameObject Find(string name) => GameObject.Find(name);
     protected static T Get<T>(string name) => GameObject.Find(name).GetComponent<T>();
