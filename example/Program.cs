@@ -55,9 +55,8 @@ public static class Program
     // What a button or input-field event does; the lookups run in the frame, after a pending scene load.
     static void Click(GameObject go, string method, string[] args)
     {
-        var script = go.GetComponents<MonoBehaviour>().FirstOrDefault(s => s.GetType().GetMethod(method) != null)
-            ?? throw new ArgumentException($"'{go.name}' has no method '{method}'");
-        var m = script.GetType().GetMethod(method);
+        var (script, m) = go.GetComponents<MonoBehaviour>().Select(s => (s, s.GetType().GetMethod(method))).FirstOrDefault(p => p.Item2 != null);
+        if (m == null) throw new ArgumentException($"'{go.name}' has no method '{method}'");
         m.Invoke(script, m.GetParameters().Select((p, i) => Convert.ChangeType(args[i], p.ParameterType)).ToArray());
     }
 

@@ -22,11 +22,17 @@ public abstract class GameTest : IDisposable
         Scenes.Start(prefs);
     }
 
-    /// <summary>From the splash screen through the menu and level selection into a level.</summary>
-    protected void ToLevel(int level, params string[] saved)
+    /// <summary>From the splash screen through the main menu to level selection.</summary>
+    protected void ToLevelSelection(params string[] saved)
     {
         Begin(saved);
-        Play("wait 3.5", "click MainMenu play", "wait 3.5", $"click LevelSelection LoadTheLevel1932 {level}", "wait 3.5");
+        Play("wait 3.5", "click MainMenu play", "wait 3.5");
+    }
+
+    protected void ToLevel(int level, params string[] saved)
+    {
+        ToLevelSelection(saved);
+        Play($"click LevelSelection LoadTheLevel1932 {level}", "wait 3.5");
     }
 
     protected static void Play(params string[] commands)

@@ -77,8 +77,7 @@ public class JobTests : GameTest
     [Fact]
     public void Level_selection_unlocks_saved_levels_and_opens_the_chosen_one()
     {
-        Begin("LockLevels=3");
-        Play("wait 3.5", "click MainMenu play", "wait 3.5");
+        ToLevelSelection("LockLevels=3");
         var buttons = UnityEngine.Object.FindObjectOfType<LevelSelection>().Buttons;
         for (int i = 0; i < 10; i++)
         {
@@ -97,8 +96,8 @@ public class JobTests : GameTest
     [Fact]
     public void Level_selection_back_shows_an_ad_and_opens_the_main_menu()
     {
-        Begin();
-        Play("wait 3.5", "click MainMenu play", "wait 3.5", "click LevelSelection BckBtn");
+        ToLevelSelection();
+        Play("click LevelSelection BckBtn");
         Assert.Equal(2, Count("HandleInterstitialLoaded event received"));
         Assert.NotNull(Find("loadingScreenBG"));
         Play("wait 3.1");

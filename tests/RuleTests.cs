@@ -69,8 +69,7 @@ public class RuleTests : GameTest
     [Fact]
     public void Level_selection_clamps_unlocked_levels_to_the_last_button()
     {
-        Begin("LockLevels=12");
-        Play("wait 3.5", "click MainMenu play", "wait 3.5");
+        ToLevelSelection("LockLevels=12");
         Assert.Equal("LevelSelection", Scene);
         Assert.All(UnityEngine.Object.FindObjectOfType<LevelSelection>().Buttons, b => Assert.True(b.GetComponent<Button>().interactable));
     }
