@@ -147,8 +147,9 @@ public class JobTests : GameTest
         Assert.Equal("00:01:39", Get<Text>("levelTimeText").text);
         Play("click GamePlay Btn_Paused", "wait 3", "click GamePlay Btn_Resume");
         Assert.Equal("00:01:39", Get<Text>("levelTimeText").text);
-        // Escape starts a second countdown, so two of them reach zero.
-        Play("key Escape", "wait 60");
+        Play("key Escape", "wait 1");
+        Assert.Equal("00:01:38", Get<Text>("levelTimeText").text);
+        Play("wait 98");
         Assert.NotNull(Find("dia_failed"));
         Assert.Null(Find("HUD"));
         Assert.Equal(0, Time.timeScale);
@@ -187,7 +188,7 @@ public class JobTests : GameTest
     public void Pause_freezes_the_level_and_resume_goes_on()
     {
         ToLevel(0);
-        Play("click GamePlay BtnOk", "click GamePlay Btn_Paused");
+        Play("click GamePlay BtnOk", "click GamePlay Btn_Paused", "key Escape");
         Assert.Equal(0, Time.timeScale);
         Assert.NotNull(Find("dia_pause"));
         Assert.Null(Find("HUD"));

@@ -14,7 +14,7 @@ public partial class flyControllerScript : MonoBehaviour
 	public flyControllerScript()
 	{
 		lookSpeed = 15f;
-		moveSpeed = 15f;
+		moveSpeed = 0.1f;
 	}
 
 	public virtual void Update()

@@ -43,7 +43,7 @@ public class AdsManager : MonoBehaviour
     private string adUnitIdBanner;
     private string adUnitIdInterstitial;
     string deviceID;
-    Mode gameMode;
+    public Mode gameMode;
     public TestingDevice device;
     #endregion
 
@@ -82,6 +82,7 @@ public class AdsManager : MonoBehaviour
 #if UNITY_ANDROID
         MobileAds.Initialize(appId);
 #elif UNITY_IPHONE
+        appId = isTestMode ? iosAdmobTestAppId : iosAdmobAppId;
         MobileAds.Initialize(appId);
 #endif
 
@@ -141,6 +142,9 @@ public class AdsManager : MonoBehaviour
             adUnitIdBanner = androidAdmobTestBanner;
         else
             adUnitIdBanner = androidAdmobBanner;
+#if UNITY_IPHONE
+        adUnitIdBanner = isTestMode ? iosAdmobTestBanner : iosAdmobBanner;
+#endif
 
         if (bannerView != null)
         {
@@ -166,6 +170,9 @@ public class AdsManager : MonoBehaviour
             adUnitIdInterstitial = androidAdmobTestInterstitial;
         else
             adUnitIdInterstitial = androidAdmobInterstitial;
+#if UNITY_IPHONE
+        adUnitIdInterstitial = isTestMode ? iosAdmobTestInterstitial : iosAdmobInterstitial;
+#endif
 
         if (interstitial != null)
         {

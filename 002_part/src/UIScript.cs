@@ -198,7 +198,7 @@ public class UIScript : MonoBehaviour {
 
      void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && objective.activeSelf)
         {
             BtnOk();
         }
@@ -296,6 +296,7 @@ public class UIScript : MonoBehaviour {
     }
     public void Btn_MainMenu()
     {
+        Time.timeScale = 1;
         LoadTheLevel(1);
     }
     public void Btn_Paused()

@@ -11,9 +11,9 @@ public class main_menu_script : MonoBehaviour
     void Start()
     {
 
-        // The menu always opens with the sound-on icon, whatever AudioListener.volume was left at.
-        SoundON.SetActive(true);
-        SoundOFF.SetActive(false);
+        // The icons show whether AudioListener.volume was left muted.
+        SoundON.SetActive(AudioListener.volume != 0);
+        SoundOFF.SetActive(AudioListener.volume == 0);
         AdsManager.instance.ShowBanner();
 
     }
