@@ -42,8 +42,8 @@ public class Player : MonoBehaviour {
         {
             baldi = Instantiate(Resources.Load("baldi")) as GameObject;
             // Range upper bound is exclusive, so the clip is baldi1 to baldi3.
-            AudioClip abc = ((AudioClip)Resources.Load("baldi" + Random.Range(1, 4)));
-            baldi.gameObject.GetComponent<AudioSource>().PlayOneShot(abc);
+            AudioClip clip = (AudioClip)Resources.Load("baldi" + Random.Range(1, 4));
+            baldi.gameObject.GetComponent<AudioSource>().PlayOneShot(clip);
             baldi.transform.position = col.gameObject.transform.position;
             Destroy(col.gameObject);
 

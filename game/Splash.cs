@@ -8,10 +8,10 @@ public class Splash : MonoBehaviour {
     void Start () {
         Time.timeScale = 1;
         // Loads the next scene in build order after three seconds.
-        Invoke ("Method", 3f); 
+        Invoke ("LoadNextScene", 3f); 
     }
 
-     void Method()
+     void LoadNextScene()
     {
         SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex + 1);
     }

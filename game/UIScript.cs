@@ -34,9 +34,9 @@ public class UIScript : MonoBehaviour {
     public InputField inputf;
     public GameObject ProblemPanel;
     public GameObject ProblemManager;
-    private bool checkoo;
+    private bool timeoutFailed;
     private bool amTrue;
-    private bool GCCheck;
+    private bool levelComplete;
 	public void hudsystemoff(){
 		HudSystemeyy.SetActive (false);
 	}
@@ -45,7 +45,7 @@ public class UIScript : MonoBehaviour {
 	}
 	PlayerWeapons PW;
 	GameObject BoyPlayer;
-    int wrongaswercheck;
+    int wrongAnswers;
     int proindex;
     public GameObject Problems;
     public GameObject Problemtext;
@@ -204,39 +204,38 @@ public class UIScript : MonoBehaviour {
         }
         // Two wrong answers end the level. The counter is cleared so the dialog is not opened
         // again each frame.
-        if(wrongaswercheck >= 2 )
+        if(wrongAnswers >= 2 )
         {
             Dia_Failed();
-            wrongaswercheck = 0;
+            wrongAnswers = 0;
             print("GameOver");
         }
     }
     /// <summary>
-    /// Each run shows the time, waits one second and starts a new run of itself. Setting GCCheck on
-    /// success ends the chain. levelTime 125 displays "00:02:05".
+    /// Each run shows the time, waits one second and starts a new run of itself. Setting
+    /// levelComplete on success ends the chain. levelTime 125 displays "00:02:05".
     /// </summary>
     public IEnumerator Time_Counter()
     {
         string minutes = Mathf.Floor(levelTime / 60).ToString("00");
         string seconds = (levelTime % 60).ToString("00");
         levelTimeText.text = "00:" + minutes + ":" + seconds;
-        var x = ((int)levelTime).ToString();
         // WaitForSeconds uses scaled time, so with timeScale at 0 (pause or failure) the countdown
         // is held.
         yield return new WaitForSeconds(1.0f);
         levelTime -= 1;
-        if (GCCheck == false)
+        if (levelComplete == false)
         {
             if (levelTime > 0)
                 StartCoroutine(Time_Counter());
             else
             {
-                // checkoo makes the timeout failure fire only once.
-                if (checkoo == false)
+                // timeoutFailed makes the timeout failure fire only once.
+                if (timeoutFailed == false)
                 {
                     print("tiem is fail");
                     Dia_Failed();
-                    checkoo = true;
+                    timeoutFailed = true;
                 }
             }
         }
@@ -268,7 +267,7 @@ public class UIScript : MonoBehaviour {
         btn_pause.SetActive(false);
         
         dia_success.SetActive(true);
-        GCCheck = true;
+        levelComplete = true;
 
         AdsManager.instance.ShowAd();
     }
@@ -404,9 +403,9 @@ public class UIScript : MonoBehaviour {
                 proindex++;
 
                 problems();
-                // wrongaswercheck is not cleared between rounds; Update shows the failure dialog
+                // wrongAnswers is not cleared between rounds; Update shows the failure dialog
                 // once it reaches 2, in any rounds.
-                wrongaswercheck++;
+                wrongAnswers++;
             }
 
         }
@@ -429,7 +428,7 @@ public class UIScript : MonoBehaviour {
                 proindex++;
 
                 problems();
-                wrongaswercheck++;
+                wrongAnswers++;
             }
 
         }
@@ -456,7 +455,7 @@ public class UIScript : MonoBehaviour {
                 resetWrongCM();
                 ProblemPanel.SetActive(false);
 
-                wrongaswercheck++;
+                wrongAnswers++;
             }
             
         }
